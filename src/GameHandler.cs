@@ -206,7 +206,7 @@ namespace BlockBlast
                 }
                 else
                 {
-                    type = PlayObject.PlayObjectType.Normal; // if null creating normal.
+                    objectMainType = PlayObject.PlayObjectType.Normal; // if null creating normal.
                     // no mission key and no bring down but call came from there. random creation of play object
                     objectSubType = GetRandomColor();
                 }

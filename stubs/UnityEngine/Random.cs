@@ -1,0 +1,18 @@
+// stand-in for the Unity engine (written for this project, not the engine): Random
+namespace UnityEngine
+{
+    /// <summary>random numbers from System.Random</summary>
+    public static class Random
+    {
+        static System.Random random = new System.Random();
+
+        /// <summary>reseeds the generator</summary>
+        public static void InitState(int seed) => random = new System.Random(seed);
+
+        /// <summary>an int from min to max, max excluded (min when max is not above it)</summary>
+        public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
+
+        /// <summary>a float from min to max</summary>
+        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+    }
+}

@@ -1,0 +1,10 @@
+// stand-in for the Unity engine (written for this project, not the engine): Renderer
+namespace UnityEngine
+{
+    /// <summary>draws something (nothing is drawn here)</summary>
+    public class Renderer : Component
+    {
+        public int sortingOrder;
+        public bool enabled = true;
+    }
+}
