@@ -20,6 +20,25 @@ namespace BlockBlast.Tests
         const string Cells = ".o|-*%@K~=#j";
 
         /// <summary>
+        /// rows of a board with no two neighbours of one colour but a pair at the top right, with cells changed as "X Y c"
+        /// </summary>
+        public static string[] Rows(params string[] cells)
+        {
+            var rows = new char[9][];
+            for (int y = 0; y < 9; y++)
+            {
+                rows[8 - y] = (y % 2 == 0 ? "RGBYRGBYR" : "BYRGBYRGB").ToCharArray();
+            }
+            rows[0][8] = 'Y';
+            foreach (var cell in cells)
+            {
+                var c = cell.Split(' ');
+                rows[8 - int.Parse(c[1])][int.Parse(c[0])] = c[2][0];
+            }
+            return rows.Select(r => new string(r)).ToArray();
+        }
+
+        /// <summary>
         /// a level file: rows from the top (y 8) down, objectives as "ObjectiveType mainType subType TotalCount" each
         /// </summary>
         public static string Level(string[] rows, int moves, int score, params string[] objectives)
