@@ -126,7 +126,7 @@ namespace BlockBlast
 
         /// <summary>
         /// one character for a tile: hole ' ', empty '_', colours R G B Y P O (lower case under jelly),
-        /// rockets | -, bomb *, colour switch %, colour destroy @, key K, spreading ~, ice #, box =
+        /// rockets | -, bomb *, colour switch %, colour destroy @, key K, spreading ~, ice #, box =, + grown (a hint's pulse)
         /// </summary>
         private static char TileChar(Tile tile)
         {
@@ -139,6 +139,10 @@ namespace BlockBlast
             if (front != null && front.MainType != PlayObject.PlayObjectType.TileCollectable)
             {
                 return front.MainType == PlayObject.PlayObjectType.StayBlock ? '#' : '=';
+            }
+            if (main != null && main.transform.localScale.x > Board.instance.GetTileSize() * 1.01f)
+            {
+                return '+';
             }
             var c = main == null ? '_' : main.MainType == PlayObject.PlayObjectType.Normal ? "_RGBYPO"[(int)main.SubType] : " ?|-*%@K~"[(int)main.MainType];
             return front != null ? char.ToLower(c) : c;

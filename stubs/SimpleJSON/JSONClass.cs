@@ -11,8 +11,10 @@ namespace SimpleJSON
         // the last one wins when a name repeats
         public override JSONNode this[string aKey] => members.FindLast(m => m.Key == aKey).Value;
 
-        public override JSONNode this[int aIndex] => aIndex >= 0 && aIndex < members.Count ? members[aIndex].Value : null;
+        /// <summary>member by position in the file, null when out of range</summary>
+        public JSONNode this[int aIndex] => aIndex >= 0 && aIndex < members.Count ? members[aIndex].Value : null;
 
-        public override int Count => members.Count;
+        /// <summary>number of members</summary>
+        public int Count => members.Count;
     }
 }

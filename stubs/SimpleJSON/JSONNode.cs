@@ -10,12 +10,6 @@ namespace SimpleJSON
         /// <summary>member by name, null when missing</summary>
         public virtual JSONNode this[string aKey] => null;
 
-        /// <summary>member by position in the file, null when out of range</summary>
-        public virtual JSONNode this[int aIndex] => null;
-
-        /// <summary>number of members</summary>
-        public virtual int Count => 0;
-
         /// <summary>this as an object, or null</summary>
         public JSONClass AsObject => this as JSONClass;
 

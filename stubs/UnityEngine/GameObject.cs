@@ -19,10 +19,6 @@ namespace UnityEngine
         /// <summary>active itself and all its parents</summary>
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

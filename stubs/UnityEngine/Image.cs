@@ -5,6 +5,5 @@ namespace UnityEngine.UI
     public class Image : Component
     {
         public float fillAmount = 1;
-        public Color color = Color.white;
     }
 }

@@ -5,7 +5,7 @@ using System.Collections;
 namespace UnityEngine
 {
     /// <summary>base of scripts: Awake on add, Start the next frame, coroutines and Invoke</summary>
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         /// <summary>runs the routine at once up to its first yield, then frame by frame</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -19,27 +19,6 @@ namespace UnityEngine
             World.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
-        }
-
-        /// <summary>stops one coroutine</summary>
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        /// <summary>stops every coroutine of this behaviour</summary>
-        public void StopAllCoroutines()
-        {
-            foreach (var coroutine in World.coroutines)
-            {
-                if (ReferenceEquals(coroutine.owner, this))
-                {
-                    coroutine.done = true;
-                }
-            }
         }
 
         /// <summary>calls the method (private too) after time simulated seconds</summary>

@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => (a == b) == false;
 
-        public static implicit operator bool(Object o) => (o == null) == false;
-
         public override bool Equals(object other) => other == null ? destroyed : ReferenceEquals(this, other);
 
         public override int GetHashCode() => base.GetHashCode();

@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var value) ? value : defaultValue;
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
         public static void SetInt(string key, int value)
         {
             Values[key] = value;
@@ -46,6 +44,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save() => File.WriteAllLines(FileName, Values.Select(pair => pair.Key + "=" + pair.Value));
+        static void Save() => File.WriteAllLines(FileName, Values.Select(pair => pair.Key + "=" + pair.Value));
     }
 }

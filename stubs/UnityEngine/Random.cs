@@ -11,8 +11,5 @@ namespace UnityEngine
 
         /// <summary>an int from min to max, max excluded (min when max is not above it)</summary>
         public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
-
-        /// <summary>a float from min to max</summary>
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public int sortingOrder;
-        public bool enabled = true;
     }
 }

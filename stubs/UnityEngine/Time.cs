@@ -6,7 +6,5 @@ namespace UnityEngine
     {
         /// <summary>seconds since the world started</summary>
         public static float time { get; internal set; }
-
-        public static float deltaTime => World.FrameTime;
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
         public Transform parent
         {
             get => mParent;
-            set => SetParent(value);
         }
 
         /// <summary>scale in the world</summary>

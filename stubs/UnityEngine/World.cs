@@ -1,6 +1,5 @@
 // stand-in for the Unity engine (written for this project, not the engine): World, the non-engine driver that runs frames
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -44,18 +43,11 @@ namespace UnityEngine
                 }
             }
             Prune();
-            // passes until none is due, so a coroutine waiting for one that ended goes on in this frame
-            var stepped = new HashSet<Coroutine>();
-            for (var again = true; again;)
+            foreach (var coroutine in coroutines.ToArray())
             {
-                again = false;
-                foreach (var coroutine in coroutines.ToArray())
+                if (coroutine.Due)
                 {
-                    if (coroutine.Due && stepped.Add(coroutine))
-                    {
-                        coroutine.Step();
-                        again = true;
-                    }
+                    coroutine.Step();
                 }
             }
             coroutines.RemoveAll(c => c.done);
@@ -131,11 +123,7 @@ namespace UnityEngine
                 var method = type.GetMethod(name, flags, null, Type.EmptyTypes, null);
                 if (method != null)
                 {
-                    // an IEnumerator Start runs as a coroutine
-                    if (method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator routine && target is MonoBehaviour b)
-                    {
-                        b.StartCoroutine(routine);
-                    }
+                    method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
                     return true;
                 }
             }
