@@ -52,6 +52,12 @@ namespace BlockBlast
                 {
                     BoostsHandler.instance.SelectHammer();
                 }
+                else if ((words[0] == "playon" || words[0] == "giveup") && PanelController.instance.CurrentlyIn != NoMovesPanel.instnace.Panel)
+                {
+                    // its buttons are there only while it is open
+                    Console.WriteLine("the no-moves panel is not open");
+                    continue;
+                }
                 else if (words[0] == "playon")
                 {
                     NoMovesPanel.instnace.PlayOn();
