@@ -53,7 +53,7 @@ namespace BlockBlast.Tests
         }
 
         /// <summary>
-        /// a tapped boost fires alone over its area
+        /// a tapped boost fires alone over its area, with its sound
         /// </summary>
         [Theory]
         [InlineData(Type.Vertical)]
@@ -68,6 +68,7 @@ namespace BlockBlast.Tests
             var area = type == Type.Vertical ? Square(4, 0, 4, 8) : type == Type.Horizontal ? Square(0, 4, 8, 4) : Square(3, 3, 5, 5);
             Assert.Equal(area, Destroyed(before));
             Assert.Equal(1, game.MovesUsed);
+            Assert.Equal(type == Type.Bomb ? "BlockBlast-Bomb" : "BlockBlast-Rocket", Audio.instance.Source.Played.Single().name);
         }
 
         /// <summary>
@@ -119,7 +120,7 @@ namespace BlockBlast.Tests
         }
 
         /// <summary>
-        /// a colour switch with a rocket turns one colour into rockets
+        /// a colour switch with a rocket turns one colour into rockets; the rocket goes without its own sound
         /// </summary>
         [Fact]
         public void ColourSwitchWithRocketMakesRockets()
@@ -130,6 +131,7 @@ namespace BlockBlast.Tests
             var colours = Objects().Keys.Where(o => o.MainType == Type.Normal).GroupBy(o => o.SubType).Select(g => g.Count()).ToList();
             Play.Tap(4, 4);
             Assert.Contains(Play.Count(Type.Vertical) + Play.Count(Type.Horizontal), colours);
+            Assert.Empty(Audio.instance.Source.Played);
         }
     }
 }
