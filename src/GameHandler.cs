@@ -843,7 +843,7 @@ namespace BlockBlast
                 // all tiles needs to be destroyed
                 tilesToHit = tiles;
             }
-            else if (tiles.Count == 1)
+            else if (tiles.Count == 1 || ignoreCreation == true)
             {
                 switch (tiles[0].GetMainObject().MainType)
                 {

@@ -50,6 +50,20 @@ namespace BlockBlast.Tests
         }
 
         /// <summary>
+        /// after a win every boost left on the board goes off, the first one too, before the moves left turn into rockets
+        /// </summary>
+        [Fact]
+        public void BoostsLeftGoOffAfterAWin()
+        {
+            var game = Play.Load(Play.Rows("7 8 P", "8 8 P", "0 0 -", "4 4 -"), 2, 40, "1 1 5 2");
+            var inFirstRow = Play.At(6, 0);
+            Board.GetTile(7, 8, true).gameObject.SendMessage("OnMouseDown");
+            Board.GetTile(7, 8, true).gameObject.SendMessage("OnMouseUp");
+            Assert.True(World.RunUntil(() => game.MovesUsed == 2, 120));
+            Assert.True(inFirstRow == null);
+        }
+
+        /// <summary>
         /// objectives reached below the target score is no win
         /// </summary>
         [Fact]
