@@ -134,7 +134,7 @@ namespace BlockBlast
         /// <returns></returns>
         public List<Tile> GetTilesOfColor(PlayObject.PlayObjectColor color)
         {
-            return BoardTiles.SelectMany(c => c).Where(t => t.Exist == true && t.MainObject != null && t.MainObject.MainType == PlayObject.PlayObjectType.Normal && t.MainObject.SubType == color).ToList();
+            return GetTilesAllColors().Where(t => t.MainObject.SubType == color).ToList();
         }
 
         /// <summary>

@@ -68,6 +68,15 @@ namespace BlockBlast
         /// already being destroyed, more hits do nothing
         /// </summary>
         private bool destroying = false;
+        /// <summary>
+        /// shown color of each object color
+        /// </summary>
+        private static readonly Color[] colors = new Color[] { Color.gray, Color.red, Color.green, Color.blue, Color.yellow, new Color(0.6f, 0.2f, 0.8f), new Color(1f, 0.5f, 0f) };
+        /// <summary>
+        /// shown color of each type that is not normal
+        /// </summary>
+        private static readonly Color[] typeColors = new Color[] { Color.gray, Color.gray, Color.white, Color.white, Color.white, Color.white, Color.white,
+            new Color(0.9f, 0.7f, 0.2f), new Color(0.4f, 0.8f, 0.3f), new Color(0.6f, 0.4f, 0.2f), new Color(0.7f, 0.9f, 1f), new Color(1f, 0.6f, 0.8f) };
 
         /// <summary>
         /// set type and color and show them
@@ -80,9 +89,6 @@ namespace BlockBlast
             SubType = color;
 
             // normal objects show their color, the others a color of their type
-            var colors = new Color[] { Color.gray, Color.red, Color.green, Color.blue, Color.yellow, new Color(0.6f, 0.2f, 0.8f), new Color(1f, 0.5f, 0f) };
-            var typeColors = new Color[] { Color.gray, Color.gray, Color.white, Color.white, Color.white, Color.white, Color.white,
-                new Color(0.9f, 0.7f, 0.2f), new Color(0.4f, 0.8f, 0.3f), new Color(0.6f, 0.4f, 0.2f), new Color(0.7f, 0.9f, 1f), new Color(1f, 0.6f, 0.8f) };
             MainSpriteA.color = type == PlayObjectType.Normal ? colors[(int)color] : typeColors[(int)type];
 
             if (type == PlayObjectType.MissionKey)
