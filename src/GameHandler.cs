@@ -1036,13 +1036,13 @@ namespace BlockBlast
                     var verticalPositions = new Vector3[] { center + new Vector3(-tileSize, 0, 0), center, center + new Vector3(tileSize, 0, 0) };
                     var horizontalPositions = new Vector3[] { center + new Vector3(0, -tileSize, 0), center, center + new Vector3(0, tileSize, 0) };
 
-                    (Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[0], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation) as GameObject).SetActive(true);
-                    (Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[1], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation) as GameObject).SetActive(true);
-                    (Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[2], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation) as GameObject).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[0], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[1], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, horizontalPositions[2], ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation).SetActive(true);
 
-                    (Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[0], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation) as GameObject).SetActive(true);
-                    (Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[1], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation) as GameObject).SetActive(true);
-                    (Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[2], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation) as GameObject).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[0], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[1], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.VerticalRocketEffect, verticalPositions[2], ReferanceHandler.instance.VerticalRocketEffect.transform.rotation).SetActive(true);
 
                     // sound
                     Audio.instance.playSound("BlockBlast-Rocket");
@@ -1060,8 +1060,8 @@ namespace BlockBlast
                     // add some effects to the play.
                     var center = tiles[0].transform.position;
 
-                    (Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, center, ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation) as GameObject).SetActive(true);
-                    (Instantiate(ReferanceHandler.instance.VerticalRocketEffect, center, ReferanceHandler.instance.VerticalRocketEffect.transform.rotation) as GameObject).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.HorizontalRocketEffect, center, ReferanceHandler.instance.HorizontalRocketEffect.transform.rotation).SetActive(true);
+                    Instantiate(ReferanceHandler.instance.VerticalRocketEffect, center, ReferanceHandler.instance.VerticalRocketEffect.transform.rotation).SetActive(true);
 
                     // sound
                     Audio.instance.playSound("BlockBlast-Rocket");
@@ -1567,12 +1567,12 @@ namespace BlockBlast
             for (int i = 0; i < json.Count; i++)
             {
                 var objData = new ObjectiveData();
-                objData.IsOn = int.Parse((string)json[i]["IsOn"]) == 1 ? true : false;
-                objData.ObjectiveType = (GameHandler.LevelObjective)int.Parse((string)json[i]["ObjectiveType"]);
-                objData.mainType = (PlayObject.PlayObjectType)int.Parse((string)json[i]["mainType"]);
-                objData.subType = (PlayObject.PlayObjectColor)int.Parse((string)json[i]["subType"]);
-                objData.TotalCount = int.Parse((string)json[i]["TotalCount"]);
-                objData.TotalTypes = int.Parse((string)json[i]["TotalTypes"]);
+                objData.IsOn = int.Parse(json[i]["IsOn"]) == 1 ? true : false;
+                objData.ObjectiveType = (GameHandler.LevelObjective)int.Parse(json[i]["ObjectiveType"]);
+                objData.mainType = (PlayObject.PlayObjectType)int.Parse(json[i]["mainType"]);
+                objData.subType = (PlayObject.PlayObjectColor)int.Parse(json[i]["subType"]);
+                objData.TotalCount = int.Parse(json[i]["TotalCount"]);
+                objData.TotalTypes = int.Parse(json[i]["TotalTypes"]);
 
                 list.Add(objData);
             }
@@ -1592,9 +1592,9 @@ namespace BlockBlast
             for (int i = 0; i < json.Count; i++)
             {
                 var data = new TileData();
-                data.X = int.Parse((string)json[i]["X"]);
-                data.Y = int.Parse((string)json[i]["Y"]);
-                var type = (PlayObject.PlayObjectType)int.Parse((string)json[i]["M"]);
+                data.X = int.Parse(json[i]["X"]);
+                data.Y = int.Parse(json[i]["Y"]);
+                var type = (PlayObject.PlayObjectType)int.Parse(json[i]["M"]);
                 // Type Non marks a spot that is not part of the board; front types sit over the
                 // tile, every other type is the tile's main object.
                 data.Exist = type == PlayObject.PlayObjectType.Non ? false : true;
@@ -1985,7 +1985,7 @@ namespace BlockBlast
         /// get an array of 3 ints to level progress bar
         /// </summary>
         /// <returns></returns>
-        public int[] GetStarsScore() { return new int[] { (int)((float)TargetScore * 0.3f), (int)((float)TargetScore * 0.7f), (int)((float)TargetScore * 1.2f) }; }
+        public int[] GetStarsScore() { return new int[] { (int)(TargetScore * 0.3f), (int)(TargetScore * 0.7f), (int)(TargetScore * 1.2f) }; }
 
         /// <summary>
         /// create a floating text
