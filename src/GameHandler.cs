@@ -1997,7 +1997,7 @@ namespace BlockBlast
             var scale = 0.1f;
             var obj = ReferanceHandler.Get(ReferanceHandler.instance.ScoreText);
             obj.SetActive(true);
-            obj.transform.position = position = position + Vector3.forward;
+            obj.transform.position = position + Vector3.forward;
             obj.transform.localScale = Vector3.one * scale;
             var text = obj.GetComponent<TextMesh>();
             text.GetComponent<Renderer>().sortingOrder = 100;
