@@ -1213,7 +1213,7 @@ namespace BlockBlast
             var allMostDown = new Dictionary<int, Tile>(); // up tiles
             var allMostDownNoObj = new List<Tile>(); // down tiles
             var relatedTiles = new List<Tile>(); // already moved tiles
-            var allTiles = new List<PlayObject>(); // all play objects that moved
+            var movedObjects = new List<PlayObject>(); // all play objects that moved
             var tilesGaps = new Dictionary<int, int>(); // gaps for the top pos
             var delays = new Dictionary<int, List<PlayObject>>(); // delays for movment
 
@@ -1255,8 +1255,8 @@ namespace BlockBlast
                     // current highest tile in this colum. will be used to check if is a creation spot or an object is within its range
                     var curretHighest = (Tile)null;
 
-                    // NewTileThatShouldHaveObject is used as a flag for x
-                    var useAsFlag = (Tile)null;
+                    // newTileThatShouldHaveObject is used as a flag for x
+                    var newTileThatShouldHaveObject = (Tile)null;
 
                     // r for record, start from the specific tile
                     for (int r = allMostDownNoObj[i].GetY(); r < Board.instance.BoardTiles[x].Count; r++)
@@ -1265,39 +1265,39 @@ namespace BlockBlast
                         var obj = (PlayObject)null;
 
                         // recode a tile that exist
-                        useAsFlag = Board.GetTile(x, r - 1, false);
+                        newTileThatShouldHaveObject = Board.GetTile(x, r - 1, false);
                         // chck just in-case
-                        if (useAsFlag == null) { continue; }
+                        if (newTileThatShouldHaveObject == null) { continue; }
 
                         // assign the flag to the most high up tile
-                        curretHighest = useAsFlag.TileAbove == null ? useAsFlag : useAsFlag.TileAbove;
+                        curretHighest = newTileThatShouldHaveObject.TileAbove == null ? newTileThatShouldHaveObject : newTileThatShouldHaveObject.TileAbove;
                         if (curretHighest == null) { Debug.LogError("current highest is null " + x + " " + r); continue; }
 
                         var doNotLoopAgain = false;
-                        // check if newTileThaySholdHaveObject is a creation spot and have space for a new object below
+                        // check if newTileThatShouldHaveObject is a creation spot and have space for a new object below
                         if (curretHighest.IsCreationSpot == true)
                         {
                             if (curretHighest.IsFree() == true && curretHighest.GetUnFallingObject() == null)
                             {
                                 // new tile now is current tile since we want to get the new object forom it 
-                                useAsFlag = curretHighest;
+                                newTileThatShouldHaveObject = curretHighest;
                                 // check just in-case
-                                if (useAsFlag.IsExist() == false) { continue; }
+                                if (newTileThatShouldHaveObject.IsExist() == false) { continue; }
 
                                 // create a new object for this tile.
                                 obj = SpawnNewPlayObject(curretHighest);
 
                                 // make sure the top pos is for a value were making sure the object already created may be is not seen yet 1 time ehighstt
-                                var addTop = tilesGaps.ContainsKey(useAsFlag.GetX()) ? tilesGaps[useAsFlag.GetX()] : 1;
+                                var addTop = tilesGaps.ContainsKey(newTileThatShouldHaveObject.GetX()) ? tilesGaps[newTileThatShouldHaveObject.GetX()] : 1;
                                 // put the object on top of the creation tile with the addTop offset.
-                                obj.transform.localPosition = useAsFlag.transform.localPosition + (Vector3.up * (Board.instance.GetTileSize() * 0.5f)) + (Vector3.up * (Board.instance.GetTileSize() * addTop)) - Vector3.forward;
+                                obj.transform.localPosition = newTileThatShouldHaveObject.transform.localPosition + (Vector3.up * (Board.instance.GetTileSize() * 0.5f)) + (Vector3.up * (Board.instance.GetTileSize() * addTop)) - Vector3.forward;
 
                                 // keep track of current Top offset, for next objects that comes down
-                                if (tilesGaps.ContainsKey(useAsFlag.GetX()) == false)
+                                if (tilesGaps.ContainsKey(newTileThatShouldHaveObject.GetX()) == false)
                                 {
-                                    tilesGaps.Add(useAsFlag.GetX(), 1);
+                                    tilesGaps.Add(newTileThatShouldHaveObject.GetX(), 1);
                                 }
-                                tilesGaps[useAsFlag.GetX()]++;
+                                tilesGaps[newTileThatShouldHaveObject.GetX()]++;
                             }
                             else
                             {
@@ -1307,8 +1307,8 @@ namespace BlockBlast
                         }
 
                         // no object here ? or not a free tile
-                        if (useAsFlag.IsExist() == false) { continue; } // if not a playable tile type, and not exist meaning its just not a tile
-                        if (useAsFlag.IsFree() == false || useAsFlag.GetUnFallingObject() != null) { continue; }
+                        if (newTileThatShouldHaveObject.IsExist() == false) { continue; } // if not a playable tile type, and not exist meaning its just not a tile
+                        if (newTileThatShouldHaveObject.IsFree() == false || newTileThatShouldHaveObject.GetUnFallingObject() != null) { continue; }
 
                         // true for free up tile and not a creation spot.
                         if (curretHighest.IsFree() == true && curretHighest.IsCreationSpot == false) { continue; }
@@ -1318,25 +1318,25 @@ namespace BlockBlast
                         if (obj == null) { continue; }
 
                         // add the object that needed to be moved
-                        if (allTiles.Contains(obj) == false) { allTiles.Add(obj); }
+                        if (movedObjects.Contains(obj) == false) { movedObjects.Add(obj); }
                         // move the object.
-                        obj.TileChanged(useAsFlag);
+                        obj.TileChanged(newTileThatShouldHaveObject);
 
                         // for recreate purpose
                         if (doNotLoopAgain == true)
                         {
-                            // recursive this r so its stay on the same point we loop again for the value of newTileThaySholdHaveObject
+                            // recursive this r so its stay on the same point we loop again for the value of newTileThatShouldHaveObject
                             r--;
                         }
 
                         // add to delay list
-                        if (delays.ContainsKey(useAsFlag.GetX()) == false)
+                        if (delays.ContainsKey(newTileThatShouldHaveObject.GetX()) == false)
                         {
-                            delays.Add(useAsFlag.GetX(), new List<PlayObject>());
+                            delays.Add(newTileThatShouldHaveObject.GetX(), new List<PlayObject>());
                         }
-                        if (delays[useAsFlag.GetX()].Contains(obj) == false)
+                        if (delays[newTileThatShouldHaveObject.GetX()].Contains(obj) == false)
                         {
-                            delays[useAsFlag.GetX()].Add(obj);
+                            delays[newTileThatShouldHaveObject.GetX()].Add(obj);
                         }
 
                         did = true;
@@ -1346,13 +1346,13 @@ namespace BlockBlast
             } while (allMostDownNoObj.Count > 0 && did == true);
 
             // start delay for every object to move
-            for (int i = 0; i < allTiles.Count; i++)
+            for (int i = 0; i < movedObjects.Count; i++)
             {
                 // The delay index is the object's position in its column's move order, so objects
                 // in one column fall one after another, 0.08 seconds apart, instead of all at
                 // once.
-                var delayIndex = delays[allTiles[i].CurrentTile.GetX()].IndexOf(allTiles[i]);
-                StartCoroutine(MoveObjectToTile(allTiles[i], delayIndex, counter));
+                var delayIndex = delays[movedObjects[i].CurrentTile.GetX()].IndexOf(movedObjects[i]);
+                StartCoroutine(MoveObjectToTile(movedObjects[i], delayIndex, counter));
             }
         }
 
