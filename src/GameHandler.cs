@@ -1349,7 +1349,7 @@ namespace BlockBlast
             for (int i = 0; i < movedObjects.Count; i++)
             {
                 // The delay index is the object's position in its column's move order, so objects
-                // in one column fall one after another, 0.08 seconds apart, instead of all at
+                // in one column fall one after another, MoveDownSpeed seconds apart, instead of all at
                 // once.
                 var delayIndex = delays[movedObjects[i].CurrentTile.GetX()].IndexOf(movedObjects[i]);
                 StartCoroutine(MoveObjectToTile(movedObjects[i], delayIndex, counter));
@@ -1373,7 +1373,7 @@ namespace BlockBlast
             // tile.
             if (BotTester.IsActive() == false)
             {
-                yield return new WaitForSeconds(delayIndex * 0.08f);
+                yield return new WaitForSeconds(delayIndex * MoveDownSpeed);
             }
 
             // setup varibles
